@@ -24,8 +24,8 @@ namespace SyntaxAnalyzator
         public bool Check(string a, List<List<string>> CFGNF)
         {
            
-            // An empty string gives N = 0, and the lookup of V[0, N - 1] then fails with an index
-            // error instead of returning false.
+            // An empty string gives N = 0 and is rejected, since a grammar in Chomsky normal form
+            // has no epsilon rule.
             N = a.Length;
             V = new List<string>[N, N];
             // The start symbol is read from the first rule, which relies on TransformGrammar
@@ -38,7 +38,7 @@ namespace SyntaxAnalyzator
 
             // The cell for start 0 and length N covers the whole input, so acceptance means the
             // start symbol derives all of it.
-            if (V[0, N - 1].Contains(S))
+            if (N > 0 && V[0, N - 1].Contains(S))
                 return true;
             else
                 return false;
@@ -70,10 +70,9 @@ namespace SyntaxAnalyzator
             {
                 foreach (var rule in CFG)
                 {
-                    // A rule matches when its last symbol equals the character, which picks out
-                    // terminal rules such as "F -> i". A rule ending in a one-letter nonterminal
-                    // that equals an input character would also match.
-                    if (rule.Last() == a.ElementAt(i).ToString())
+                    // Only terminal rules such as "F -> i", with one right-hand symbol equal to
+                    // the character, match.
+                    if (rule.Count == 2 && rule.Last() == a.ElementAt(i).ToString())
                     {
                         V[i, 0].Add(rule.First());
                     }

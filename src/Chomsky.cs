@@ -52,10 +52,8 @@ namespace SyntaxAnalyzator
                                 tempList.RemoveAt(k);
                                 if(tempList.Count > 1)
                                 CFG.Add(tempList);
-                                // Only the first occurrence in each rule is dropped, so a right
-                                // side that uses the nullable symbol twice gets just one shortened
-                                // variant.
-                                break;
+                                // Each occurrence is dropped in its own copy; the copies are
+                                // visited later too, so every variant is made.
                             }
                         }
                     }

@@ -33,8 +33,7 @@ namespace SyntaxAnalyzator
         }
 
         /// <summary>
-        /// This gives correct answers only after ConvertToChomsky has run. An empty string throws
-        /// inside CYK.
+        /// This gives correct answers only after ConvertToChomsky has run.
         /// </summary>
         public bool CheckString(string a)
         {
