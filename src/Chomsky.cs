@@ -35,12 +35,14 @@ namespace SyntaxAnalyzator
         /// <param name="CFG">Context-free grammar</param>
         private static void DelRulesAEps(List<List<string>> CFG)
         {
+            List<string> nullable = new List<string>();
             for (int i = 0; i < CFG.Count; i++)
             {
                 // An empty right-hand side is written as the literal symbol "epsilon".
                 if (CFG[i][1] == "epsilon")
                 {
                     string eps = CFG[i][0];
+                    nullable.Add(eps);
 
                     for (int j = 0; j < CFG.Count; j++)
                     {
@@ -52,6 +54,13 @@ namespace SyntaxAnalyzator
                                 tempList.RemoveAt(k);
                                 if(tempList.Count > 1)
                                 CFG.Add(tempList);
+                                // A rule left with no right side makes its left side nullable too,
+                                // once.
+                                else if (!nullable.Contains(tempList[0]))
+                                {
+                                    nullable.Add(tempList[0]);
+                                    CFG.Add(new List<string> { tempList[0], "epsilon" });
+                                }
                                 // Each occurrence is dropped in its own copy; the copies are
                                 // visited later too, so every variant is made.
                             }
@@ -85,10 +94,12 @@ namespace SyntaxAnalyzator
                         {
                             // This copies each rule of B under A's name. For example, "E -> T"
                             // plus "T -> F" gives "E -> F", which this same loop later expands
-                            // again because new rules are appended at the end.
+                            // again because new rules are appended at the end. A rule already
+                            // there is not added again, so a unit cycle such as "A -> A" ends.
                             List<string> tempList = new List<string> { CFG[i][0] };
                             tempList.AddRange(CFG[j]);
                             tempList.RemoveAt(1);
+                            if (!CFG.Any(rule => rule.SequenceEqual(tempList)))
                             CFG.Add(new List<string>(tempList));
                         }
                     }

@@ -39,6 +39,9 @@ namespace SyntaxAnalyzator
                 // Every character is one terminal, so a string like "i+i" is checked symbol by
                 // symbol with no spaces allowed.
                 t = Console.ReadLine();
+                // Input has ended, e.g. piped input or Ctrl+Z / Ctrl+D.
+                if (t == null)
+                    break;
 
                 if (grammar1.CheckString(t))
                     Console.WriteLine("Your string satisfies context-free grammar");

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace SyntaxAnalyzator
@@ -73,6 +74,13 @@ namespace SyntaxAnalyzator
                 Assert.True(grammar.CheckString(accepted), accepted);
             foreach (string rejected in new[] { "i+", "(i", "ii", "", "iT" })
                 Assert.False(grammar.CheckString(rejected), rejected);
+
+            // The program itself, on piped input that ends after an empty line.
+            TextReader input = Console.In;
+            Console.SetIn(new StringReader("i+i\n\n"));
+            string output = Printed(() => typeof(Grammar).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] }));
+            Console.SetIn(input);
+            Assert.Contains("satisfies context-free grammar\n\nEnter your string:\nYour string doesn't", output.Replace("\r\n", "\n"));
         }
 
         [Fact]
@@ -87,6 +95,18 @@ namespace SyntaxAnalyzator
             foreach (string accepted in new[] { "b", "ab", "ba", "aba" })
                 Assert.True(grammar.CheckString(accepted), accepted);
             Assert.False(grammar.CheckString("aa"));
+
+            // C is nullable only through A, and removing epsilon leaves the unit rule A -> A.
+            Task<Grammar> conversion = Task.Run(() => Converted(new List<List<string>> {
+                new List<string>{ "S", "C", "b"},
+                new List<string>{ "C", "A"},
+                new List<string>{ "A", "A", "A"},
+                new List<string>{ "A", "a"},
+                new List<string>{ "A", "epsilon"}
+            }));
+            Assert.True(conversion.Wait(10000));
+            foreach (string accepted in new[] { "b", "aab" })
+                Assert.True(conversion.Result.CheckString(accepted), accepted);
         }
 
         [Fact]
