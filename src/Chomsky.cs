@@ -122,25 +122,25 @@ namespace SyntaxAnalyzator
                 if (CFG[i].Count > 3 || (CFG[i].Count == 3 && (!IsUppercase(CFG[i][1],0) || !IsUppercase(CFG[i][2], 0))) )
                 {
                     // This names the suffix of the right side by concatenation. For "E -> E + T"
-                    // that gives z = "X+T", and the new rule is "E -> XE X+T".
-                    string z = "X";
+                    // that gives suffix = "X+T", and the new rule is "E -> XE X+T".
+                    string suffix = "X";
                     for (int j = 2; j < CFG[i].Count; j++)
-                        z = z + CFG[i][j];
+                        suffix = suffix + CFG[i][j];
 
-                    List<List<string>> tempList = new List<List<string>> { new List<string> { CFG[i][0], "X" + CFG[i][1], z } };
+                    List<List<string>> tempList = new List<List<string>> { new List<string> { CFG[i][0], "X" + CFG[i][1], suffix } };
 
-                    string obj = tempList.Last().Last().ToString();
+                    string helper = tempList.Last().Last().ToString();
 
                     // While a helper name covers more than one symbol after "X", it is split
                     // again. For example, "X+T" becomes "X+T -> X+ XT". Symbols are treated as
                     // single characters here.
-                    while (obj.Length > 2)
+                    while (helper.Length > 2)
                     {
-                        z = "X";
-                        for (int j = 2; j < obj.Length; j++)
-                            z = z + obj[j];
-                        tempList.Add(new List<string> { obj, "X" + obj[1], z });
-                        obj = tempList.Last().Last();
+                        suffix = "X";
+                        for (int j = 2; j < helper.Length; j++)
+                            suffix = suffix + helper[j];
+                        tempList.Add(new List<string> { helper, "X" + helper[1], suffix });
+                        helper = tempList.Last().Last();
 
                     }
 
@@ -184,8 +184,8 @@ namespace SyntaxAnalyzator
         {
             // Code page 0 is the system default ANSI encoding. Only bytes 65 to 90, the ASCII
             // capital letters, count as uppercase.
-            byte[] array1 = Encoding.GetEncoding(0).GetBytes(str[index].ToString());
-            if (array1[0] >= 65 && array1[0] <= 90)
+            byte[] bytes = Encoding.GetEncoding(0).GetBytes(str[index].ToString());
+            if (bytes[0] >= 65 && bytes[0] <= 90)
                 return true;
             else
                 return false;

@@ -30,7 +30,7 @@ namespace SyntaxAnalyzator
             grammar1.ConvertToChomsky();
             grammar1.PrintGrammar();
 
-            string t;
+            string input;
 
             while (true)
             {
@@ -38,12 +38,12 @@ namespace SyntaxAnalyzator
                 Console.WriteLine("Enter your string:");
                 // Every character is one terminal, so a string like "i+i" is checked symbol by
                 // symbol with no spaces allowed.
-                t = Console.ReadLine();
+                input = Console.ReadLine();
                 // Input has ended, e.g. piped input or Ctrl+Z / Ctrl+D.
-                if (t == null)
+                if (input == null)
                     break;
 
-                if (grammar1.CheckString(t))
+                if (grammar1.CheckString(input))
                     Console.WriteLine("Your string satisfies context-free grammar");
                 else
                     Console.WriteLine("Your string doesn't satisfy context-free grammar");
