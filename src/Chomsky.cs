@@ -100,7 +100,7 @@ namespace SyntaxAnalyzator
                             tempList.AddRange(CFG[j]);
                             tempList.RemoveAt(1);
                             if (!CFG.Any(rule => rule.SequenceEqual(tempList)))
-                            CFG.Add(new List<string>(tempList));
+                            CFG.Add(tempList);
                         }
                     }
                     CFG.Remove(CFG[i]);
@@ -129,7 +129,7 @@ namespace SyntaxAnalyzator
 
                     List<List<string>> tempList = new List<List<string>> { new List<string> { CFG[i][0], "X" + CFG[i][1], suffix } };
 
-                    string helper = tempList.Last().Last().ToString();
+                    string helper = tempList.Last().Last();
 
                     // While a helper name covers more than one symbol after "X", it is split
                     // again. For example, "X+T" becomes "X+T -> X+ XT". Symbols are treated as
