@@ -182,9 +182,8 @@ namespace SyntaxAnalyzator
         /// <returns>True if uppercase, otherwise returns false</returns>
         private static bool IsUppercase(string str, int index)
         {
-            // Code page 0 is the system default ANSI encoding. Only bytes 65 to 90, the ASCII
-            // capital letters, count as uppercase.
-            byte[] bytes = Encoding.GetEncoding(0).GetBytes(str[index].ToString());
+            // Only a first byte from 65 to 90, an ASCII capital letter, counts as uppercase.
+            byte[] bytes = Encoding.Default.GetBytes(str[index].ToString());
             if (bytes[0] >= 65 && bytes[0] <= 90)
                 return true;
             else
